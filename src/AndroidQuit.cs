@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class AndroidQuit : MonoBehaviour
+{
+    [SerializeField]
+    private GameObject prefabVuoiUscire;
+    [SerializeField]
+    private GameObject prefabJoystick;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))  { 
+            GameObject vogliUscire;
+            GameObject joystickToHide;
+            
+            vogliUscire = GameObject.Find(prefabVuoiUscire.name);
+            joystickToHide = GameObject.Find(prefabJoystick.name);
+
+            // rende inattivo il joystick
+            joystickToHide.SetActive(false);
+            vogliUscire = Instantiate(prefabVuoiUscire);
+
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SaveLoad : MonoBehaviour
+{
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+        
+    }
+}
