@@ -8,6 +8,8 @@ using System.Text;
 
 public static class Classifica
 {
+    private static readonly string CLASSIFICA_URL = Environment.GetEnvironmentVariable("CLASSIFICA_URL") ?? "http://leaderboards.example/leaderboards/";
+
     public static void CaricaPunteggio(string nome, long punteggio, string nomeScuola)
     {
         string userkey = PlayerPrefs.GetString("Userkey", String.Empty);
@@ -15,7 +17,7 @@ public static class Classifica
         if (userkey == String.Empty)
             userkey = GeneraUserkey(10);
 
-        HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://leaderboards.example/leaderboards/caricarisultato.php?userkey=" + Uri.EscapeDataString(userkey) + "&name=" + Uri.EscapeDataString(nome) + "&score=" + punteggio + "&school=" + Uri.EscapeDataString(nomeScuola));
+        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(CLASSIFICA_URL + "caricarisultato.php?userkey=" + Uri.EscapeDataString(userkey) + "&name=" + Uri.EscapeDataString(nome) + "&score=" + punteggio + "&school=" + Uri.EscapeDataString(nomeScuola));
 
         HttpWebResponse response = (HttpWebResponse)request.GetResponse();
         response.Close();
@@ -23,7 +25,7 @@ public static class Classifica
 
     public static string[,] ScaricaClassificaScuola(string scuola)
     {
-        HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://leaderboards.example/leaderboards/classificajson.php?school="+Uri.EscapeDataString(scuola)+"");
+        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(CLASSIFICA_URL + "classificajson.php?school="+Uri.EscapeDataString(scuola)+"");
 
         HttpWebResponse response = (HttpWebResponse)request.GetResponse();
         string risultato;
@@ -49,7 +51,7 @@ public static class Classifica
 
     public static string[,] ScaricaClassificaGenerale()
     {
-        HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://leaderboards.example/leaderboards/classificajson.php");
+        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(CLASSIFICA_URL + "classificajson.php");
 
         HttpWebResponse response = (HttpWebResponse)request.GetResponse();
         string risultato;

@@ -26,7 +26,7 @@ public class UtenteArgo
     /// <summary>
     /// Base address; WebRequestArgo appends the endpoint name and a "?" to it.
     /// </summary>
-    private const string ARGOAPI_URL = "https://www.portaleargo.it/famiglia/api/rest/";
+    private static readonly string ARGOAPI_URL = Environment.GetEnvironmentVariable("ARGOAPI_URL") ?? "https://www.portaleargo.it/famiglia/api/rest/";
     private const string ARGOAPI_KEY = "<ARGO_APP_KEY>";
     private const string ARGOAPI_VERSION = "2.0.2";
 

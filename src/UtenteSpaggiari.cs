@@ -16,7 +16,7 @@ using System;
 
 public class UtenteSpaggiari 
 {
-    private const string API_URL = "https://web.spaggiari.eu/rest/v1/";
+    private static readonly string API_URL = Environment.GetEnvironmentVariable("SPAGGIARI_API_URL") ?? "https://web.spaggiari.eu/rest/v1/";
     private const string API_KEY = "<SPAGGIARI_API_KEY>";
 
     /// <summary>
