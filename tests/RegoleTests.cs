@@ -16,9 +16,9 @@ public class RegoleTests
         GameObject pannello = null;
         Scena.Carica("Armi", () =>
         {
-            var menu = Scena.Con<InizializzazioneMenuArma>("MenuArmi");
-            pannello = Scena.Oggetto("NessunaArma", menu.transform);
-            bottoni = Enumerable.Range(1, 4).Select(i => Scena.Oggetto("Arma" + i, menu.transform)).ToArray();
+            var menu = Scene.Con<InizializzazioneMenuArma>("MenuArmi");
+            pannello = Scene.Oggetto("NessunaArma", menu.transform);
+            bottoni = Enumerable.Range(1, 4).Select(i => Scene.Oggetto("Arma" + i, menu.transform)).ToArray();
             Motore.Imposta(menu, "PanelArma", pannello);
             for (int i = 0; i < 4; i++) Motore.Imposta(menu, "Arma" + (i + 1), bottoni[i]);
         });
@@ -35,8 +35,8 @@ public class RegoleTests
         Button[] bottoni = null;
         Scena.Carica("Armi", () =>
         {
-            var attiva = Scena.Con<AttivaArma>("MenuArmi");
-            bottoni = Enumerable.Range(1, 4).Select(i => Scena.Con<Button>("Arma" + i, attiva.transform)).ToArray();
+            var attiva = Scene.Con<AttivaArma>("MenuArmi");
+            bottoni = Enumerable.Range(1, 4).Select(i => Scene.Con<Button>("Arma" + i, attiva.transform)).ToArray();
             for (int i = 0; i < 4; i++) Motore.Imposta(attiva, "buttonAttivaArma" + (i + 1), bottoni[i]);
         });
         Motore.Frame();
@@ -95,14 +95,14 @@ public class RegoleTests
         Button prosegui = null;
         Scena.Carica("Dungeon_" + livello, () =>
         {
-            protagonista = Scena.Oggetto("Protagonista");
-            var nemico = Motore.Prefab(Scena.Oggetto("Nemico"));
+            protagonista = Scene.Oggetto("Protagonista");
+            var nemico = Motore.Prefab(Scene.Oggetto("Nemico"));
             nemico.AddComponent<StatisticheNemico>();
             nemico.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "nemico" };
-            var boss = Motore.Prefab(Scena.Oggetto("Boss"));
+            var boss = Motore.Prefab(Scene.Oggetto("Boss"));
             boss.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "boss" };
-            var spawn = Scena.Con<SpawnNemici>("SpawnNemici");
-            prosegui = Scena.Con<Button>("Prosegui");
+            var spawn = Scene.Con<SpawnNemici>("SpawnNemici");
+            prosegui = Scene.Con<Button>("Prosegui");
             Motore.Imposta(spawn, "prefabNemico", nemico);
             Motore.Imposta(spawn, "prefabBoss", boss);
             Motore.Imposta(spawn, "buttonProsegui", prosegui);

@@ -16,20 +16,8 @@ static class Scena
     /// <summary>Loads a scene named nome whose objects the builder makes; its Awake messages follow.</summary>
     public static void Carica(string nome, Action costruisci)
     {
-        Motore.Costruttore = n => { if (n == nome) costruisci(); return n == nome; };
+        Motore.Costruttore = n => n == nome ? costruisci : null;
         Motore.Avvia(nome);
-    }
-
-    public static GameObject Oggetto(string nome, Transform padre = null)
-    {
-        var g = new GameObject(nome);
-        if (padre != null) g.transform.SetParent(padre);
-        return g;
-    }
-
-    public static T Con<T>(string nome, Transform padre = null) where T : Component, new()
-    {
-        return Oggetto(nome, padre).AddComponent<T>();
     }
 
     public static void Clic(Button b)
