@@ -2,7 +2,7 @@
  * Handles weapon hits. The attack button shows the weapon object, and a coroutine started every
  * frame hides it again at the end of the frame, so it stays out only briefly. When the weapon
  * collides with a body, the hit object's name is matched against the Enemy- and Boss-tagged
- * objects found at Start. Each match takes the hero's attack value as damage.
+ * objects, looked up again at each hit. Each match takes the hero's attack value as damage.
  */
 using System.Collections;
 using UnityEngine;
@@ -62,6 +62,10 @@ public class Arma : MonoBehaviour
         // Hits from objects without a Rigidbody2D are ignored.
         if (collision.rigidbody != null)
         {
+            // The enemies of a dungeon are spawned after Start, when the hero already exists.
+            nemici = GameObject.FindGameObjectsWithTag("Enemy");
+            Boss = GameObject.FindGameObjectsWithTag("Boss");
+
             // Matching is by name, so every tagged object that shares the hit object's name takes
             // damage.
             for (int i = 0; i < nemici.Length; i++)

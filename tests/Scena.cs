@@ -6,9 +6,17 @@ using UnityEngine.UI;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    sealed class ModuleInitializerAttribute : Attribute { }
+}
+
 static class Scena
 {
-    static Scena()
+    /// <summary>The tests' process keeps its PlayerPrefs in a file of its own.</summary>
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void Prepara()
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.GetTempFileName());
     }

@@ -19,7 +19,6 @@ public static class Programma
 
     static Programma()
     {
-        Motore.Costruttore = Scene.Costruttore;
         SceneManager.sceneLoaded += (scena, modo) =>
         {
             caricata = true;
@@ -39,6 +38,7 @@ public static class Programma
     public static void Avvia()
     {
         visti.Clear();
+        Motore.Costruttore = Scene.Costruttore;
         Motore.Avvia("MenuPrincipale");
         Frame();
     }
@@ -70,6 +70,7 @@ public static class Programma
     {
         string[] p = riga.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         if (p.Length == 0) return;
+        Motore.AvviaNuovi();
         int frame = 1;
         switch (p[0])
         {

@@ -16,9 +16,11 @@ public static partial class Scene
         {
             case "MenuPrincipale": return MenuPrincipale;
             case "Inizio": return Inizio;
-            case "0-Cortile": case "Tutorial": return () => { };
+            case "0-Cortile": return Cortile;
+            case "PianoTerra": case "PrimoPiano": case "PianoSeminterrato": return Piano(nome);
+            case "Tutorial": return () => { };
         }
-        return null;
+        return nome.StartsWith("Dungeon_") && int.TryParse(nome.Substring(8), out int livello) ? () => Dungeon(livello) : (Action)null;
     }
 
     public static GameObject Oggetto(string nome, Transform padre = null, bool attivo = true)
@@ -61,8 +63,7 @@ public static partial class Scene
         var crediti = Oggetto("Crediti");
         Testo("TestoCrediti", crediti.transform, "Un gioco di avventura nella scuola");
 
-        var caricamento = Oggetto("Caricamento");
-        Testo("TestoCaricamento", caricamento.transform, "Caricamento...");
+        var caricamento = PannelloCaricamento();
 
         var classifica = Oggetto("CanvasClassifica", null, false);
         Imposta(classifica.AddComponent<GestioneClassifica>(),
@@ -90,8 +91,7 @@ public static partial class Scene
     {
         var cartello = Oggetto("Cartello");
         Testo("TestoCartello", cartello.transform, "Benvenuto a scuola!");
-        var caricamento = Oggetto("Caricamento");
-        Testo("TestoCaricamento", caricamento.transform, "Caricamento...");
+        var caricamento = PannelloCaricamento();
         Imposta(Con<Caricamento>("GestioneInizio"), "bottoneIniziaGioco", Con<Button>("IniziaGioco", cartello.transform),
             "bottoneTutorial", Con<Button>("Tutorial", cartello.transform), "caricamento", caricamento, "cartelloIniziale", cartello);
         Imposta(Con<AndroidBackButton>("TastoIndietro"), "newLevel", "MenuPrincipale");
