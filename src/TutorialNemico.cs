@@ -13,7 +13,7 @@ public class TutorialNemico : MonoBehaviour
     public float ritirata;
     public int vita;
     /// <summary>
-    /// Separate from the public vita field; only this property is checked for death.
+    /// Starts from the public vita field set in the editor; only this property is checked for death.
     /// </summary>
     public int Vita { get; private set; }
     public int Attacco { get; private set; }
@@ -37,7 +37,7 @@ public class TutorialNemico : MonoBehaviour
 
     private void Awake()
     {
-
+        Vita = vita;
     }
     // Start is called before the first frame update
     void Start()

@@ -18,7 +18,8 @@ public static partial class Scene
             case "Inizio": return Inizio;
             case "0-Cortile": return Cortile;
             case "PianoTerra": case "PrimoPiano": case "PianoSeminterrato": return Piano(nome);
-            case "Tutorial": return () => { };
+            case "Tutorial": return ScenaTutorial;
+            case "Tutorial1": return ScenaTutorial1;
         }
         return nome.StartsWith("Dungeon_") && int.TryParse(nome.Substring(8), out int livello) ? () => Dungeon(livello) : (Action)null;
     }
