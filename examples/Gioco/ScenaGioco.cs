@@ -14,11 +14,9 @@ public static partial class Scene
 
     static Sprite Disegno(string nome) { return new Sprite { name = nome }; }
 
-    static Button Bottone(string nome, Transform padre, string etichetta = null)
+    static Button Bottone(string nome, Transform padre)
     {
-        var b = Con<Button>(nome, padre);
-        if (etichetta != null) Testo("Testo" + nome, b.transform, etichetta);
-        return b;
+        return Con<Button>(nome, padre);
     }
 
     /// <summary>A body that the host's contacts can reach: a collider, and a rigidbody where the scripts need one.</summary>

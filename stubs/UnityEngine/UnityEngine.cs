@@ -183,7 +183,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            Motore.AvviaCoroutine(this, routine);
+            Motore.Prosegui(this, routine);
             return new Coroutine();
         }
     }
