@@ -52,7 +52,7 @@ public static class Programma
         var ora = Motore.Vivi().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Text>()).Where(t => t.enabled)
             .ToDictionary(t => t, t => t.text);
         foreach (var t in ora.Where(t => !visti.TryGetValue(t.Key, out string prima) || prima != t.Value))
-            Console.WriteLine(t.Key.name + ": " + t.Value.Replace("\n", " | ").TrimEnd(' ', '|'));
+            Console.WriteLine(t.Key.name + ": " + Riga(t.Value));
         visti.Clear();
         foreach (var t in ora) visti[t.Key] = t.Value;
     }
@@ -96,6 +96,9 @@ public static class Programma
         }
     }
 
+    /// <summary>A text on one line: its lines joined by " | ".</summary>
+    static string Riga(string testo) { return testo.Replace("\n", " | ").TrimEnd(' ', '|'); }
+
     static float Numero(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
     static void Trascina(Vector2 v)
@@ -114,7 +117,7 @@ public static class Programma
             if (g.GetComponent<InputField>() is InputField f) Console.WriteLine("[campo] " + g.name + ": " + f.text);
             if (g.GetComponent<Dropdown>() is Dropdown d) Console.WriteLine("[scelta] " + g.name + ": " + d.value);
             if (g.GetComponent<Slider>() is Slider s) Console.WriteLine("[cursore] " + g.name + ": " + s.value);
-            if (g.GetComponent<Text>() is Text t && t.enabled) Console.WriteLine("[testo] " + g.name + ": " + t.text.Replace("\n", " | ").TrimEnd(' ', '|'));
+            if (g.GetComponent<Text>() is Text t && t.enabled) Console.WriteLine("[testo] " + g.name + ": " + Riga(t.text));
         }
     }
 }

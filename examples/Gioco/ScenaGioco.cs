@@ -14,11 +14,6 @@ public static partial class Scene
 
     static Sprite Disegno(string nome) { return new Sprite { name = nome }; }
 
-    static Button Bottone(string nome, Transform padre)
-    {
-        return Con<Button>(nome, padre);
-    }
-
     /// <summary>A body that the host's contacts can reach: a collider, and a rigidbody where the scripts need one.</summary>
     static GameObject Corpo(string nome, Transform padre = null, string tag = "Untagged", bool rigido = false)
     {
@@ -39,16 +34,16 @@ public static partial class Scene
 
         var ui = Oggetto("UI", canvas).transform;
         var statistiche = Testo("Statistiche", ui);
-        var opzioni = Bottone("Opzioni", ui);
+        var opzioni = Con<Button>("Opzioni", ui);
         var joystick = Con<SimpleTouchController>("Joystick", ui);
-        var salta = Bottone("Salta", ui);
-        var attacca = Bottone("Attacca", ui);
+        var salta = Con<Button>("Salta", ui);
+        var attacca = Con<Button>("Attacca", ui);
         var poteri = Oggetto("Poteri", ui);
         var frecce = Oggetto("Frecce", ui);
-        var muto = Bottone("Muto", ui);
+        var muto = Con<Button>("Muto", ui);
         var segnoMuto = Con<Image>("SegnoMuto", ui);
         var testoMuto = Testo("TestoMuto", ui, "Audio disattivato");
-        var esci = Bottone("Esci", ui);
+        var esci = Con<Button>("Esci", ui);
         var targa = Con<Wooden_UI>("Targa", ui);
         Imposta(targa, "campoNome", Testo("NomeTarga", targa.transform), "campoClasse", Testo("ClasseTarga", targa.transform));
 
@@ -70,14 +65,14 @@ public static partial class Scene
         Imposta(armi.AddComponent<AttivaArma>(), "buttonAttivaArma1", arma[0], "buttonAttivaArma2", arma[1], "buttonAttivaArma3", arma[2], "buttonAttivaArma4", arma[3]);
         Imposta(armi.AddComponent<HUDarmi>(), "arma1", Testo("TestoArma1", arma[0].transform), "arma2", Testo("TestoArma2", arma[1].transform),
             "arma3", Testo("TestoArma3", arma[2].transform), "arma4", Testo("TestoArma4", arma[3].transform));
-        var armiTornaAlGioco = Bottone("ArmiTornaAlGioco", armi.transform);
-        var bottoneArmi = Bottone("Armi", menu.transform);
+        var armiTornaAlGioco = Con<Button>("ArmiTornaAlGioco", armi.transform);
+        var bottoneArmi = Con<Button>("Armi", menu.transform);
         Imposta(canvas.gameObject.AddComponent<BottoneArma>(), "buttonArma", bottoneArmi, "TornaAlGioco", armiTornaAlGioco,
             "MenuArma", armi, "menuOpzioni", menu, "UI", ui.gameObject);
         Imposta(ui.gameObject.AddComponent<HUD>(), "buttonOpzioni", opzioni, "MenuOpzioni", menu, "textStatistiche", statistiche);
-        Imposta(esci.gameObject.AddComponent<Opzioni>(), "buttonInfoPlayer", Bottone("Info", menu.transform),
-            "buttonMenuTornaAlGioco", Bottone("TornaAlGioco", menu.transform), "buttonInfoTornaAlGioco", Bottone("InfoTornaAlGioco", info.transform),
-            "buttonAbilita", Bottone("Abilita", menu.transform), "buttonTornaAlGiocoAbilita", Bottone("AbilitaTornaAlGioco", abilita.transform),
+        Imposta(esci.gameObject.AddComponent<Opzioni>(), "buttonInfoPlayer", Con<Button>("Info", menu.transform),
+            "buttonMenuTornaAlGioco", Con<Button>("TornaAlGioco", menu.transform), "buttonInfoTornaAlGioco", Con<Button>("InfoTornaAlGioco", info.transform),
+            "buttonAbilita", Con<Button>("Abilita", menu.transform), "buttonTornaAlGiocoAbilita", Con<Button>("AbilitaTornaAlGioco", abilita.transform),
             "buttonTornaAlGiocoArmi", armiTornaAlGioco, "UI", ui.gameObject, "menuOpzioni", menu, "infoProtagonista", info.gameObject,
             "menuAbilita", abilita, "menuArmi", armi, "scenaMenuPrincipale", "MenuPrincipale");
 
@@ -114,8 +109,8 @@ public static partial class Scene
 
         prefabVuoiUscire = Motore.Prefab(Con<Canvas>("VuoiUscire").gameObject);
         Testo("Domanda", prefabVuoiUscire.transform, "Vuoi uscire dal gioco?");
-        Bottone("Si", prefabVuoiUscire.transform).gameObject.AddComponent<AndroidQuitButton>();
-        Bottone("Chiudi", prefabVuoiUscire.transform).gameObject.AddComponent<QuitGame>();
+        Con<Button>("Si", prefabVuoiUscire.transform).gameObject.AddComponent<AndroidQuitButton>();
+        Con<Button>("Chiudi", prefabVuoiUscire.transform).gameObject.AddComponent<QuitGame>();
     }
 
     static GameObject PannelloCaricamento()
@@ -146,10 +141,9 @@ public static partial class Scene
         Passaggio("IngressoScuola", "PianoTerra", PannelloCaricamento());
     }
 
-    /// <summary>The school's floors: the stairs, and a portal for each of the floor's levels.</summary>
+    /// <summary>The school's floors: the stairs, and a portal for each of the floor's levels from 1 to 10.</summary>
     static Action Piano(string nome)
     {
-        int primo = nome == "PianoTerra" ? 1 : nome == "PrimoPiano" ? 4 : 7, ultimo = nome == "PianoSeminterrato" ? 10 : primo + 2;
         return () =>
         {
             Telecamera(new Vector2(0, 0));
@@ -161,9 +155,15 @@ public static partial class Scene
                 Passaggio("ScalaGiu", "PianoSeminterrato", caricamento);
             }
             else Passaggio(nome == "PrimoPiano" ? "ScalaGiu" : "ScalaSu", "PianoTerra", caricamento);
-            for (int n = primo; n <= ultimo; n++)
-                Passaggio("PortaleLivello" + n, "Dungeon_" + n, caricamento).gameObject.AddComponent<TilemapRenderer>();
+            for (int n = 1; n <= 10; n++)
+                if (PianoDelLivello(n) == nome) Passaggio("PortaleLivello" + n, "Dungeon_" + n, caricamento).gameObject.AddComponent<TilemapRenderer>();
         };
+    }
+
+    /// <summary>The floor whose portal leads to the level, and where the level's end leads back.</summary>
+    static string PianoDelLivello(int livello)
+    {
+        return livello <= 3 ? "PianoTerra" : livello <= 6 ? "PrimoPiano" : "PianoSeminterrato";
     }
 
     static void Dungeon(int livello)
@@ -171,11 +171,11 @@ public static partial class Scene
         Prefab();
         var cartello = Oggetto("Cartello");
         Testo("TestoCartello", cartello.transform, "Livello " + livello + ": sei pronto?");
-        var prosegui = Bottone("Prosegui", cartello.transform);
+        var prosegui = Con<Button>("Prosegui", cartello.transform);
         Imposta(Con<SpawnNemici>("SpawnNemici"), "prefabNemico", prefabNemico, "prefabBoss", prefabBoss,
             "buttonProsegui", prosegui, "protagonista", GameObject.Find("Protagonista"));
         Oggetto("spawnNemici").transform.position = new Vector2(6, 0);
         Corpo("Pavimento", null, "Ground");
-        Passaggio("FineLivello", livello <= 3 ? "PianoTerra" : livello <= 6 ? "PrimoPiano" : "PianoSeminterrato", PannelloCaricamento());
+        Passaggio("FineLivello", PianoDelLivello(livello), PannelloCaricamento());
     }
 }

@@ -16,8 +16,8 @@ public static partial class Scene
         eroe.AddComponent<Animator>();
         eroe.AddComponent<SpriteRenderer>().sprite = Disegno("Protagonista");
         var ui = Con<Canvas>("UITutorial", eroe.transform).transform;
-        var salta = Bottone("Salta", ui);
-        var attacca = Bottone("Attacca", ui);
+        var salta = Con<Button>("Salta", ui);
+        var attacca = Con<Button>("Attacca", ui);
         Imposta(eroe.AddComponent<Tutorial>(), "controller", Con<SimpleTouchController>("Joystick", ui), "UI", ui.gameObject,
             "buttonJump", salta, "caricamento", caricamento, "attack", attacca.gameObject, "buttonjump", salta.gameObject);
         Con<CameraBehaviourScript>("Main Camera");
@@ -33,14 +33,14 @@ public static partial class Scene
         Transform ui = eroe.transform.GetChild(0);
         Imposta(Con<InfoTouches>("InfoTouches", ui), "leftText", Testo("TestoSinistro", ui), "rightText", Testo("TestoDestro", ui),
             "leftController", eroe.GetComponentInChildren<SimpleTouchController>(), "rightController", Con<SimpleTouchController>("JoystickDestro", ui));
-        Bottone("Muto", ui).gameObject.AddComponent<MuteButton>();
-        Bottone("Indietro", ui).gameObject.AddComponent<ScenaPrecedente>();
-        var saltaTutorial = Bottone("SaltaTutorial", ui);
+        Con<Button>("Muto", ui).gameObject.AddComponent<MuteButton>();
+        Con<Button>("Indietro", ui).gameObject.AddComponent<ScenaPrecedente>();
+        var saltaTutorial = Con<Button>("SaltaTutorial", ui);
         Imposta(saltaTutorial.gameObject.AddComponent<loadSceneTutorial>(), "gioca", saltaTutorial, "caricamento", caricamento, "disattiva", ui.gameObject);
 
         var dialogo = Oggetto("DialogoIniziale");
         Testo("TestoDialogo", dialogo.transform, "Benvenuto a scuola! Muoviti con il joystick.");
-        var prosegui = Bottone("ProseguiDialogo", dialogo.transform);
+        var prosegui = Con<Button>("ProseguiDialogo", dialogo.transform);
         Imposta(prosegui.gameObject.AddComponent<SuonoBottoni>(), "Bottone", prosegui, "BottonClick", prosegui.gameObject.AddComponent<AudioSource>());
         Imposta(Con<Dialogo>("Dialogo"), "Prosegui", prosegui, "dialogo", dialogo);
 
@@ -48,7 +48,7 @@ public static partial class Scene
         npc.transform.position = new Vector2(4, 0);
         var dialogoNpc = Oggetto("DialogoNPC", npc.transform);
         Testo("TestoNPC", dialogoNpc.transform, "Ciao! Vai avanti per imparare a combattere.");
-        Imposta(npc.AddComponent<DialogoNPC>(), "protagonista", eroe, "dialogo", dialogoNpc, "NPC", npc, "avanti", Bottone("Avanti", dialogoNpc.transform));
+        Imposta(npc.AddComponent<DialogoNPC>(), "protagonista", eroe, "dialogo", dialogoNpc, "NPC", npc, "avanti", Con<Button>("Avanti", dialogoNpc.transform));
         Corpo("VersoTutorial1").AddComponent<LoadTutorial1>();
         Imposta(Con<AndroidBackButton>("TastoIndietro"), "newLevel", "Inizio");
     }
@@ -90,8 +90,8 @@ public static partial class Scene
 
         var fine = Oggetto("PannelloFine");
         Testo("TestoFine", fine.transform, "Tutorial completato!");
-        Imposta(fine.AddComponent<loadSceneTutorial>(), "gioca", Bottone("Gioca", fine.transform), "caricamento", caricamento, "disattiva", fine);
-        var avvia = Bottone("Avvia", fine.transform);
+        Imposta(fine.AddComponent<loadSceneTutorial>(), "gioca", Con<Button>("Gioca", fine.transform), "caricamento", caricamento, "disattiva", fine);
+        var avvia = Con<Button>("Avvia", fine.transform);
         Con<Canvas>("MenuOpzioni", avvia.transform);
         Prefab();
         Imposta(avvia.gameObject.AddComponent<StartGame>(), "newLevel", "0-Cortile", "prefabProtagonista", prefabProtagonista);
