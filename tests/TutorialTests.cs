@@ -20,13 +20,14 @@ public class TutorialTests
         Assert.Equal(new Vector3(5, 0, 0), GameObject.Find("Nemico_0").transform.position);
         float lontano = Distanza("NemicoTutorial", "Protagonista");
 
+        InfoProtagonista.Vita = InfoProtagonista.Difesa = 0; // as in a new process, before anything loads the hero's stats
         uscita = Partita.GiocaQui("click Gioca", "click Tutorial", "touch Protagonista VersoTutorial1", "touch Protagonista Nemico_0", "touch Protagonista Nemico_0", "frames 2");
         Partita.InOrdine(uscita, "toccato nemico 0", "VITA NEMICO 500", "toccato nemico 0", "VITA NEMICO 0");
         Assert.Null(GameObject.Find("Nemico_0"));
         Assert.True(Distanza("NemicoTutorial", "Protagonista") < lontano);
-        Programma.Esegui("touch Protagonista FineTutorial");
-        Programma.Esegui("click Gioca");
-        Assert.Equal("0-Cortile", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        foreach (string c in new[] { "touch Protagonista NemicoTutorial", "touch Protagonista FineTutorial", "click Avvia", "frames 1" }) Programma.Esegui(c);
+        Assert.Equal(("0-Cortile", true, 8500), (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name, GameObject.Find("Protagonista") != null, InfoProtagonista.Vita));
+        Assert.Equal(8500, PlayerPrefs.GetInt("Vita", 8500));
         Assert.Contains("== Scena: 0-Cortile ==", Partita.GiocaQui("click Gioca", "click Tutorial", "click SaltaTutorial"));
     }
 

@@ -9,7 +9,7 @@ public static partial class Scene
 {
     static GameObject prefabBullo;
 
-    /// <summary>The tutorial's hero, with its touch stick and its attack and jump buttons.</summary>
+    /// <summary>The tutorial's hero, with its touch stick, its attack and jump buttons, and the hero's stats.</summary>
     static GameObject EroeTutorial(GameObject caricamento)
     {
         GameObject eroe = Corpo("Protagonista", null, "Player", true);
@@ -20,6 +20,7 @@ public static partial class Scene
         var attacca = Con<Button>("Attacca", ui);
         Imposta(eroe.AddComponent<Tutorial>(), "controller", Con<SimpleTouchController>("Joystick", ui), "UI", ui.gameObject,
             "buttonJump", salta, "caricamento", caricamento, "attack", attacca.gameObject, "buttonjump", salta.gameObject);
+        Imposta(eroe.AddComponent<InfoProtagonista>(), "attack", attacca).scenaMenuPrincipale = "MenuPrincipale";
         Con<CameraBehaviourScript>("Main Camera");
         Corpo("Pavimento", null, "Ground").transform.position = new Vector2(0, -2);
         return eroe;
