@@ -198,7 +198,7 @@ public class GestioneMenuPrincipale : MonoBehaviour  {
             {
                 textErrore.text = "Credenziali errate!";
             }
-            if (ex.Status == WebExceptionStatus.ConnectFailure)
+            else
             {
                 textErrore.text = "Impossibile connettersi al sito!";
             }

@@ -29,7 +29,7 @@ public static class GiocatoreDalLogin {
         }
 
         if (PlayerPrefs.GetInt("tipoRegistro") == ARGO) {
-            UtenteArgo(new UtenteArgo(PlayerPrefs.GetString("codiceScuola"), PlayerPrefs.GetString("nomeUtente"), PlayerPrefs.GetString("password"), false));
+            UtenteArgo(new UtenteArgo(PlayerPrefs.GetString("codiceScuola"), PlayerPrefs.GetString("nomeUtente"), PlayerPrefs.GetString("token"), true));
             utenteArgo.AssenzeIngiustificate();
             return true;
         }
@@ -51,7 +51,7 @@ public static class GiocatoreDalLogin {
 
             PlayerPrefs.SetString("codiceScuola", utenteArgo.CodiceScuola);
             PlayerPrefs.SetString("nomeUtente", utenteArgo.NomeUtente);
-            PlayerPrefs.SetString("password", utenteArgo.Password);
+            PlayerPrefs.SetString("token", utenteArgo.Token);
 
             Debug.Log("Argo");
         }

@@ -205,7 +205,7 @@ public class UtenteArgo
                 chain.ChainPolicy.RevocationMode = X509RevocationMode.Online;
                 // Allows up to one minute to fetch revocation data.
                 chain.ChainPolicy.UrlRetrievalTimeout = new TimeSpan(0, 1, 0);
-                chain.ChainPolicy.VerificationFlags = X509VerificationFlags.AllFlags;
+                chain.ChainPolicy.VerificationFlags = X509VerificationFlags.NoFlag;
                 bool chainIsValid = chain.Build((X509Certificate2)certificate);
                 if (!chainIsValid)
                 {
@@ -436,14 +436,15 @@ public class UtenteArgo
     }//Fine funzione NomeScuola
 
     /*
-     * Parte dal numero di assenze ricevute dalla funzione Assenze, poi sottrae uno per ogni assenza con "flgDaGiustificare" = false e uno per ogni assenza che contiene la chiave "giustificataDa".
+     * Parte dal numero di assenze ricevute dalla funzione Assenze, poi sottrae uno per ogni assenza con "flgDaGiustificare" = false e uno per ogni altra assenza che contiene la chiave "giustificataDa".
      */
     public int AssenzeIngiustificate()
     {
         // Example: three absences, one with flgDaGiustificare false and one with a giustificataDa
-        // key, give 3 - 1 - 1 = 1. An absence that matches both checks is subtracted twice.
+        // key, give 3 - 1 - 1 = 1. An absence that matches both checks is subtracted once.
         JSONObject json = Assenze();
         int assenze = json.list[0].Count;
+        bool[] tolta = new bool[json.list[0].Count];
         for (int j = 0; j < json.list[0].Count; j++)
         {
             for (int y = 0; y < json.list[0].list[j].Count; y++)
@@ -452,6 +453,7 @@ public class UtenteArgo
                 // flgDaGiustificare.
                 if (json.list[0].list[j].keys[y] == "flgDaGiustificare" & !(json.list[0].list[j].list[y].b))
                 {
+                    tolta[j] = true;
                     assenze--;
                 }
             }
@@ -461,7 +463,7 @@ public class UtenteArgo
             for (int k = 0; k < json.list[0].list[j].Count; k++)
             {
 
-                if (json.list[0].list[j].keys[k] == "giustificataDa")
+                if (json.list[0].list[j].keys[k] == "giustificataDa" && !tolta[j])
                 {
                     assenze--;
                 }

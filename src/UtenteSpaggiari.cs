@@ -96,7 +96,7 @@ public class UtenteSpaggiari
                 chain.ChainPolicy.RevocationFlag = X509RevocationFlag.EntireChain;
                 chain.ChainPolicy.RevocationMode = X509RevocationMode.Online;
                 chain.ChainPolicy.UrlRetrievalTimeout = new TimeSpan(0, 1, 0);
-                chain.ChainPolicy.VerificationFlags = X509VerificationFlags.AllFlags;
+                chain.ChainPolicy.VerificationFlags = X509VerificationFlags.NoFlag;
                 bool chainIsValid = chain.Build((X509Certificate2)certificate);
                 if (!chainIsValid)
                 {
@@ -281,7 +281,7 @@ public class UtenteSpaggiari
     }
 
     /*
-     * Studia il json cosi da trovare tutte le ore di assenze da tutta la serie di elementi del json. Ritorna assenze.
+     * Studia il json cosi da trovare tutte le ore di assenze da tutta la serie di elementi del json. Ritorna le assenze non ancora giustificate.
      */
     public int AssenzeIngiustificate()
     {
@@ -289,7 +289,14 @@ public class UtenteSpaggiari
         int assenze = json.list[0].Count;
         for (int j = 0; j < json.list[0].Count; j++)
         {
-            assenze--;
+            for (int y = 0; y < json.list[0].list[j].Count; y++)
+            {
+                // Toglie le assenze già giustificate
+                if (json.list[0].list[j].keys[y] == "isJustified" && json.list[0].list[j].list[y].b)
+                {
+                    assenze--;
+                }
+            }
         }
         return assenze;
     }//Fine funzione AssenzeIngiustificate

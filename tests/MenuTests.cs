@@ -6,7 +6,9 @@ public class MenuTests
     [Fact]
     public void LoginArgoMostraIlNome()
     {
-        string uscita = Partita.Gioca(Partita.NuovoTelefono(), Partita.LoginArgo.Concat(new[] { "show" }).ToArray());
+        string telefono = Partita.NuovoTelefono();
+        string uscita = Partita.Gioca(telefono, Partita.LoginArgo.Concat(new[] { "show" }).ToArray());
+        Assert.DoesNotContain("Rossi2026", System.IO.File.ReadAllText(telefono));
         string menu = Partita.Dopo(uscita, "== Scena: MenuPrincipale ==");
         Assert.Contains("NomeGiocatore: Mario", menu);
         Assert.Contains("[bottone] Logout", menu);

@@ -20,8 +20,9 @@ static class Partita
     /// <summary>A phone where an earlier run logged in to Argo and stored the given PlayerPrefs, as key and value pairs.</summary>
     public static string TelefonoConLogin(params string[] salvati)
     {
+        ServerDiProva.Avvia();
         string file = NuovoTelefono();
-        string[] login = { "tipoRegistro", "0", "codiceScuola", "SC18146", "nomeUtente", "mario.rossi", "password", "Rossi2026" };
+        string[] login = { "tipoRegistro", "0", "codiceScuola", "SC18146", "nomeUtente", "mario.rossi", "token", new UtenteArgo("SC18146", "mario.rossi", "Rossi2026").Token };
         string[] tutti = login.Concat(salvati).ToArray();
         File.WriteAllLines(file, Enumerable.Range(0, tutti.Length / 2).Select(i => Uri.EscapeDataString(tutti[2 * i]) + "\t" + Uri.EscapeDataString(tutti[2 * i + 1])));
         return file;

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using Xunit;
 
 public class ServiziTests
@@ -42,6 +44,17 @@ public class ServiziTests
     }
 
     [Fact]
+    public void UnCertificatoNonFidatoERifiutato()
+    {
+        var certificato = new X509Certificate2(Convert.FromBase64String(
+            "MIIB/jCCAWegAwIBAgIUYWFDR9OUk/yrJbgWouABVarH+5swDQYJKoZIhvcNAQELBQAwEDEOMAwGA1UEAwwFcHJvdmEwIBcNMjYxMjE4MTQyMDM2WhgPMjEyNjExMjQxNDIwMzZaMBAxDjAMBgNVBAMMBXByb3ZhMIGfMA0GCSqGSIb3DQEBAQUAA4GNADCBiQKBgQCuxE6uViGpJUJ0EKTWZE4Ecd9AOl2Y7/7YTD3IrywTsjoLS/Y5HWvCLNZwzTCvT9jZoenbHwBlzeM4e1ZfJqulbGiZrwqDWGowaG9T6sMkJAFKzApu6+g+758jz6tq9u8bk9QXfflb1BOzrz9My+UJK5mjuRtCl5uU12GV/c5bUwIDAQABo1MwUTAdBgNVHQ4EFgQUjCdaKzMsaB+0zf6+JMSNHZd1VhkwHwYDVR0jBBgwFoAUjCdaKzMsaB+0zf6+JMSNHZd1VhkwDwYDVR0TAQH/BAUwAwEB/zANBgkqhkiG9w0BAQsFAAOBgQCNZcPPgHXo/xTEDl37OqEMfDsObKO9xFgFh+E2iVmMcBBjiJD/lE9PD4Wy8HsYmLbB7ZoWUt5LsNM4eaJrFFGPTRgyA05KTQ6rRxk+U3q6P4vQ+Dsb6LRyhWNtK+b9NDjkIxUpmvLFjutdaIgchJgAsw+G2/Dwm14BpnO39+9Vuw=="));
+        var catena = new X509Chain();
+        catena.Build(certificato);
+        Assert.False(new UtenteArgo("SC18146", "mario.rossi", "Rossi2026").MyRemoteCertificateValidationCallback(null, certificato, catena, SslPolicyErrors.RemoteCertificateChainErrors));
+        Assert.False(new UtenteSpaggiari("giulia.ferri@example.it", "Ferri2026").MyRemoteCertificateValidationCallback(null, certificato, catena, SslPolicyErrors.RemoteCertificateChainErrors));
+    }
+
+    [Fact]
     public void SpaggiariDaIlGiocatore()
     {
         GiocatoreDalLogin.UtenteSpaggiari(new UtenteSpaggiari("giulia.ferri@example.it", "Ferri2026"));
@@ -50,7 +63,7 @@ public class ServiziTests
         Assert.Equal(7.25, GiocatoreDalLogin.MediaVotiGenerale(), 6);
         Assert.Equal(new[] { "FISICA", "LATINO", "STORIA" }, GiocatoreDalLogin.ListaMaterieVoti());
         Assert.Equal(new[] { 6.5, 7.5 }, GiocatoreDalLogin.ListaVotiMateria("FISICA"));
-        Assert.Equal(0, GiocatoreDalLogin.AssenzeIngustificate());
+        Assert.Equal(1, GiocatoreDalLogin.AssenzeIngustificate());
     }
 
     [Fact]

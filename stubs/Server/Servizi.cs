@@ -17,7 +17,6 @@ public class Servizi
 {
     readonly HttpListener ascolto = new HttpListener();
     readonly JObject dati;
-    readonly Dictionary<string, JObject> tokenArgo = new Dictionary<string, JObject>();
     readonly Dictionary<string, JObject> tokenSpaggiari = new Dictionary<string, JObject>();
     readonly Dictionary<string, JObject> classifica = new Dictionary<string, JObject>();
 
@@ -100,11 +99,10 @@ public class Servizi
         {
             JObject account = Account("argo").FirstOrDefault(a => (string)a["codiceScuola"] == h["x-cod-min"] && (string)a["utente"] == h["x-user-id"] && (string)a["password"] == h["x-pwd"]);
             if (account == null) throw new Rifiuto(401, "credenziali errate");
-            string token = Guid.NewGuid().ToString("N");
-            tokenArgo[token] = account;
-            return Oggetto("token", token);
+            return Oggetto("token", TokenArgo(account));
         }
-        if (h["x-auth-token"] == null || !tokenArgo.TryGetValue(h["x-auth-token"], out JObject a) || (string)a["codiceScuola"] != h["x-cod-min"])
+        JObject a = Account("argo").FirstOrDefault(x => TokenArgo(x) == h["x-auth-token"]);
+        if (a == null || (string)a["codiceScuola"] != h["x-cod-min"])
             throw new Rifiuto(401, "token non valido");
         int prgAlunno = Account("argo").ToList().IndexOf(a) + 1;
         switch (richiesta)
@@ -118,13 +116,20 @@ public class Servizi
                 return Oggetto("dati", a["voti"].Select(v => Oggetto("datGiorno", v["data"], "desMateria", v["materia"], "desAnnotazioniVoto", v["tipo"],
                     "codVoto", v["voto"].ToString(), "prgAlunno", prgAlunno, "codMin", a["codiceScuola"], "decValore", v["voto"])));
             case "assenze":
-                return Oggetto("dati", a["assenze"].Select(v => v["giustificataDa"] == null ? Oggetto("datAssenza", v["data"], "flgDaGiustificare", true)
-                    : Oggetto("datAssenza", v["data"], "flgDaGiustificare", true, "giustificataDa", v["giustificataDa"])));
+                return Oggetto("dati", a["assenze"].Select(v => v["giustificataDa"] == null ? Oggetto("datAssenza", v["data"], "flgDaGiustificare", v["daGiustificare"] ?? true)
+                    : Oggetto("datAssenza", v["data"], "flgDaGiustificare", v["daGiustificare"] ?? true, "giustificataDa", v["giustificataDa"])));
             case "orario":
                 return Oggetto("dati", a["orario"].Select(v => Oggetto("giorno", v["giorno"], "numOra", v["ora"], "desClasse", (string)a["anno"] + a["sezione"],
                     "codMin", a["codiceScuola"], "lezioni", new JArray(Oggetto("desMateria", v["materia"], "docente", v["docente"])))));
         }
         throw new Rifiuto(404, "not found");
+    }
+
+    /// <summary>An Argo account's token, the same across the server's restarts until its password changes, as a saved login needs.</summary>
+    static string TokenArgo(JObject a)
+    {
+        using (var sha = System.Security.Cryptography.SHA256.Create())
+            return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(a["codiceScuola"] + "/" + a["utente"] + "/" + a["password"]))).Replace("-", "");
     }
 
     JToken Spaggiari(string[] percorso, HttpListenerRequest r)
