@@ -22,9 +22,11 @@ public class AndroidQuit : MonoBehaviour
             vogliUscire = GameObject.Find(prefabVuoiUscire.name);
             joystickToHide = GameObject.Find(prefabJoystick.name);
 
-            // rende inattivo il joystick
-            joystickToHide.SetActive(false);
-            vogliUscire = Instantiate(prefabVuoiUscire);
+            // rende inattivo il joystick, se la domanda non è già aperta
+            if (joystickToHide != null) {
+                joystickToHide.SetActive(false);
+                vogliUscire = Instantiate(prefabVuoiUscire);
+            }
 
         }
     }

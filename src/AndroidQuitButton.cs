@@ -19,7 +19,8 @@ public class AndroidQuitButton : MonoBehaviour
                 TaskOnClick();
             });
         }
-        catch (Exception) {
+        catch (Exception ex) {
+            Debug.Log(ex);
         }
     }
     // Update is called once per frame

@@ -61,6 +61,8 @@ public class ArmaTutorial : MonoBehaviour
     {
         if (collision.rigidbody != null)
         {
+            // Looked up again at each hit, so a bully destroyed earlier is not in the array.
+            nemici = GameObject.FindGameObjectsWithTag("Enemy");
             for (int i = 0; i < nemici.Length; i++)
             {
                 try

@@ -71,6 +71,11 @@ public class ChangeMusicVolume : MonoBehaviour
     }
 
 
+    void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
     void TaskOnClick()
     {
         // Only the active area's track is toggled, and the sign is shown exactly when that track

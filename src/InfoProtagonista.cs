@@ -47,13 +47,13 @@ public class InfoProtagonista : MonoBehaviour
         set
         {
             puntiEsperienza = value;
-            if (PuntiEsperienza >= PuntiProssimoLivello)
+            while (PuntiEsperienza >= PuntiProssimoLivello)
             {
                 LivelloGiocatore++;
                 PuntiProssimoLivello += (int) (PuntiProssimoLivello*1.2);
-                Attacco += (int) (Attacco * 0.2);
-                Difesa += (int) (Difesa * 0.2);
-                Mana += (int) (Mana * 0.2);
+                Attacco = attacco + (int) (attacco * 0.2);
+                Difesa = difesa + (int) (difesa * 0.2);
+                Mana = mana + (int) (mana * 0.2);
                 Vita = (int)(MediaGeneraleVoti * 1000);
             }
             PlayerPrefs.SetInt("Vita", Vita);

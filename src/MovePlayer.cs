@@ -95,7 +95,8 @@ public class MovePlayer : MonoBehaviour
     {
         Vector2 position = controller.GetTouchPosition;
         body.MovePosition(body.position + (position.normalized * Time.deltaTime * speed));
-        body.velocity = position;
+        // With gravity (the dungeon) the body keeps its own vertical speed, so the jump and the fall go on.
+        body.velocity = new Vector2(position.x, body.gravityScale > 0 ? body.velocity.y : position.y);
         if(position.x < 0)
         {
             transform.localScale = new Vector3(-1,1,1);
@@ -103,7 +104,7 @@ public class MovePlayer : MonoBehaviour
             transform.localScale = new Vector3(1,1,1);
         }
         anim.SetFloat("Movimento", Mathf.Abs(position.normalized.x));
-        anim.SetFloat("Movimento", Mathf.Abs(position.y));
+        anim.SetFloat("Movimento", Mathf.Max(Mathf.Abs(position.normalized.x), Mathf.Abs(position.y)));
         isMoving = (position.x != 0 || position.y != 0) ? true : false;
     }
     private void TaskJump()
@@ -146,6 +147,11 @@ public class MovePlayer : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
     void OnCollisionEnter2D(Collision2D collision) 
     {
        if(collision.gameObject.CompareTag("Ground"))
@@ -158,7 +164,7 @@ public class MovePlayer : MonoBehaviour
     {
        if(collision.gameObject.CompareTag("Ground"))
        {
-            isJumping = false;
+            isJumping = true;
        }
     }
 }

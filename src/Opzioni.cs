@@ -23,7 +23,8 @@ public class Opzioni : MonoBehaviour
         menuAbilita.SetActive(false);
         menuArmi.SetActive(false);
         buttonEsci = GetComponent<Button>();
-        BottoneArma = GetComponentInChildren<Button>();
+        if (BottoneArma == null)
+            BottoneArma = GetComponentInChildren<Button>();
 
         try{
             buttonInfoPlayer.onClick.AddListener(()=>
@@ -61,9 +62,9 @@ public class Opzioni : MonoBehaviour
         {
                 TaskTornaAlGiocoArmi();
         });
-        }catch(System.Exception)
+        }catch(System.Exception ex)
         {
-
+            Debug.Log(ex);
         }
     }
 

@@ -42,7 +42,7 @@ public class StatisticheNemico : MonoBehaviour
     void Start()
     {
         protagonista = GameObject.Find("Protagonista");
-        puntiEsperienza = (Vita * Attacco)/1000;
+        puntiEsperienza = (int)((long)Vita * Attacco / 1000);
 
     }
 

@@ -68,7 +68,8 @@ public class Tutorial : MonoBehaviour
     {
         Vector2 dir = controller.GetTouchPosition;
         body.MovePosition(body.position + dir.normalized * Time.deltaTime * speed);
-        body.velocity = dir;
+        // With gravity the body keeps its own vertical speed, so the jump and the fall go on.
+        body.velocity = new Vector2(dir.x, body.gravityScale > 0 ? body.velocity.y : dir.y);
         // A negative x mirrors the sprite. Zero or positive x faces it right, so letting go of the
         // stick turns it to face right.
         if (dir.x < 0)
@@ -80,7 +81,7 @@ public class Tutorial : MonoBehaviour
             transform.localScale = new Vector3(1, 1, 1);
         }
         anim.SetFloat("Movimento", Mathf.Abs(dir.normalized.x));
-        anim.SetFloat("Movimento", Mathf.Abs(dir.y));
+        anim.SetFloat("Movimento", Mathf.Max(Mathf.Abs(dir.normalized.x), Mathf.Abs(dir.y)));
     }
 
     void TaskJump()

@@ -43,6 +43,7 @@ public class TutorialNemico : MonoBehaviour
     void Start()
     {
         protagonista = GameObject.Find("Protagonista");
+        puntiEsperienza = (int)((long)Vita * Attacco / 1000);
     }
 
     private void OnCollisionEnter2D(Collision2D collision)

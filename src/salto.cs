@@ -40,7 +40,7 @@ public class salto : MonoBehaviour
 
     private void OnCollisionExit2D(Collision2D collision) {
        if(collision.gameObject.CompareTag("Ground")){
-           isJumping = false;
+           isJumping = true;
        }
     }
 }

@@ -41,6 +41,7 @@ public class GiocoTests
             "[testo] Descrizione: Sono l'alunno Mario della classe 3 B la mia media dei voti e' di: 8.5\n[bottone] InfoTornaAlGioco\n",
             "[bottone] Opzioni\n[bottone] Muto\n[bottone] Esci\n[testo] NomeTarga: Mario Rossi\n[testo] ClasseTarga: 3 B\n");
         Assert.EndsWith("== Fine ==", uscita.TrimEnd());
+        Assert.DoesNotContain("dovrebbe armi", uscita);
         Assert.Equal("0", Partita.Salvati(telefono)["LivelloMaggiore"]);
     }
 
@@ -110,8 +111,10 @@ public class GiocoTests
     [Fact]
     public void IlTastoIndietroChiedeSeUscire()
     {
-        string uscita = Partita.GiocaQui(Poi(AlCortile, "back"));
+        string uscita = Partita.GiocaQui(Poi(AlCortile, "back", "back"));
         Assert.Null(GameObject.Find("Joystick"));
+        Assert.DoesNotContain("Exception", uscita);
+        Assert.Single(Motore.Vivi(), g => g.name == "VuoiUscire(Clone)");
         Assert.Contains("Domanda: Vuoi uscire dal gioco?", uscita);
         Programma.Esegui("click Si");
         Assert.True(Motore.Uscito);

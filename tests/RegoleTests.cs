@@ -70,9 +70,11 @@ public class RegoleTests
         InfoProtagonista.PuntiEsperienza = 199;
         Assert.Equal((1, 1000), (InfoProtagonista.LivelloGiocatore, InfoProtagonista.Vita));
 
+        InfoProtagonista.AttaccoArma = 400;
+        InfoProtagonista.DifesaArma = 50;
         InfoProtagonista.PuntiEsperienza = 200;
         Assert.Equal(2, InfoProtagonista.LivelloGiocatore);
-        Assert.Equal((60, 60, 60), (InfoProtagonista.Attacco, InfoProtagonista.Difesa, InfoProtagonista.Mana));
+        Assert.Equal((460, 110, 60), (InfoProtagonista.Attacco, InfoProtagonista.Difesa, InfoProtagonista.Mana));
         Assert.Equal(8500, InfoProtagonista.Vita);
         Assert.Equal(440, InfoProtagonista.PuntiProssimoLivello);
         Assert.Equal(8500, PlayerPrefs.GetInt("Vita"));
@@ -125,6 +127,18 @@ public class RegoleTests
     {
         Dungeon(4, 3);
         Assert.Equal(new[] { (2744, 823, "nemico"), (2744, 823, "nemico"), (3841, 1152, "nemico") }, Nemici());
+    }
+
+    [Fact]
+    public void IlNemicoUccisoDaLaSuaEsperienzaAncheAlQuindicesimoLivello()
+    {
+        NuovoProtagonista();
+        Dungeon(15, 0);
+        Motore.Frame();
+        var nemico = GameObject.Find("Nemico_0").GetComponent<StatisticheNemico>();
+        nemico.Danno(nemico.Vita);
+        Motore.Frame();
+        Assert.Equal(111063L * 33280 / 1000, InfoProtagonista.PuntiEsperienza);
     }
 
     [Fact]

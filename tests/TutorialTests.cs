@@ -37,6 +37,7 @@ public class TutorialTests
         Partita.GiocaQui("click Gioca", "click IniziaGioco", "drag 1 0");
         var eroe = Di<Rigidbody2D>("Protagonista");
         Assert.Equal((0.06f, -4f, 1f), (eroe.position.x, eroe.position.y, eroe.transform.localScale.x));
+        Assert.Equal(1f, eroe.GetComponent<Animator>().parametri["Movimento"]);
         Assert.Equal(0, eroe.gravityScale);
         Programma.Esegui("drag -1 0");
         Assert.Equal(-1, eroe.transform.localScale.x);
@@ -46,6 +47,9 @@ public class TutorialTests
         Assert.Equal((30f, "ProtagonistaPiattaforma"), (eroe.gravityScale, eroe.GetComponent<SpriteRenderer>().sprite.name));
         Assert.NotNull(GameObject.Find("Poteri"));
         Assert.Equal(20000, eroe.forza.y);
+        eroe.velocity = new Vector2(0, 5); // what the push gives, with no physics here
+        Programma.Esegui("drag 1 0");
+        Assert.Equal(new Vector2(1, 5), eroe.velocity);
         Programma.Esegui("touch Protagonista Pavimento");
         Programma.Esegui("click Salta");
         Assert.Equal(40000, eroe.forza.y);
@@ -64,6 +68,9 @@ public class TutorialTests
         foreach (string c in new[] { "touch Protagonista VersoTutorial1", "click Salta", "click Salta" }) Programma.Esegui(c);
         eroe = Di<Rigidbody2D>("Protagonista");
         Assert.Equal(40000, eroe.forza.y);
+        eroe.velocity = new Vector2(0, 5);
+        Programma.Esegui("drag 1 0");
+        Assert.Equal((new Vector2(1, 5), 1f), (eroe.velocity, eroe.GetComponent<Animator>().parametri["Movimento"]));
         Programma.Esegui("touch Protagonista Pavimento");
         Programma.Esegui("click Salta");
         Assert.Equal(80000, eroe.forza.y);

@@ -73,7 +73,7 @@ public static partial class Scene
         Imposta(esci.gameObject.AddComponent<Opzioni>(), "buttonInfoPlayer", Con<Button>("Info", menu.transform),
             "buttonMenuTornaAlGioco", Con<Button>("TornaAlGioco", menu.transform), "buttonInfoTornaAlGioco", Con<Button>("InfoTornaAlGioco", info.transform),
             "buttonAbilita", Con<Button>("Abilita", menu.transform), "buttonTornaAlGiocoAbilita", Con<Button>("AbilitaTornaAlGioco", abilita.transform),
-            "buttonTornaAlGiocoArmi", armiTornaAlGioco, "UI", ui.gameObject, "menuOpzioni", menu, "infoProtagonista", info.gameObject,
+            "buttonTornaAlGiocoArmi", armiTornaAlGioco, "BottoneArma", bottoneArmi, "UI", ui.gameObject, "menuOpzioni", menu, "infoProtagonista", info.gameObject,
             "menuAbilita", abilita, "menuArmi", armi, "scenaMenuPrincipale", "MenuPrincipale");
 
         var musica = Con<ChangeMusicVolume>("Musica", eroe.transform);

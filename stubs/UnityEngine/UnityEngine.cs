@@ -270,6 +270,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) { return Math.Abs(f); }
+        public static float Max(float a, float b) { return Math.Max(a, b); }
     }
 
     public static class Time
