@@ -3,10 +3,10 @@ using UnityEngine.UI;
 using System.Net;
 using UnityEngine.SceneManagement;
 
-// Script di gestione del men√π principale:
-// - Possibilit√† di inserire un nuovo nome utente o modificare dalla pagina delle opzioni
+// Script di gestione del menù principale:
+// - Possibilità di inserire un nuovo nome utente o modificare dalla pagina delle opzioni
 // - Visualizzazione a video del nome utente attuale
-// - Possibilit√† di chiudere l'applicazione
+// - Possibilità di chiudere l'applicazione
 
 public class GestioneMenuPrincipale : MonoBehaviour  {
 
@@ -67,7 +67,7 @@ public class GestioneMenuPrincipale : MonoBehaviour  {
 
     void Awake()  {
 
-        if (GiocatoreDalLogin.RecuperaSalvataggio()) {                            // Se ha ha gi‡ effettuato l'accesso
+        if (GiocatoreDalLogin.RecuperaSalvataggio()) {                            // Se ha già effettuato l'accesso
             textNomeUtente.text = GiocatoreDalLogin.Nome();                       // sostituisco il nome
         }
         else {                                                                    // Se non ha mai effettuato l'accesso
@@ -151,13 +151,13 @@ public class GestioneMenuPrincipale : MonoBehaviour  {
     // Permette l'accesso alla seconda scena dell'applicazione
     private void TaskGioca()  {
 
-        // Se non √® presente il login
+        // Se non è presente il login
         if (GiocatoreDalLogin.Configurato() == false) {
             menuPrincipale.SetActive(false);
             crediti.SetActive(false);
             Login.SetActive(true); 
         }
-        else {                                          // Se il login √® presente
+        else {                                          // Se il login è presente
             SceneManager.LoadScene(scenaGioca);         // entra in gioco 
             menuPrincipale.SetActive(false);
             SfondoPrincipale.SetActive(false);

@@ -75,7 +75,7 @@ public class StatisticheNemico : MonoBehaviour
         }
     }
 
-    // Controlla se il livello corrente Ã¨ quello del Tutorial
+    // Controlla se il livello corrente è quello del Tutorial
     private void UccidiNemico()  {
         if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Contains("Tutorial1"))  {
             Destroy(gameObject);
