@@ -79,7 +79,7 @@ public class GestioneMenuPrincipale : MonoBehaviour  {
     // Start is called before the first frame update
     void Start()  {
 
-        GiocatoreDalLogin.AssenzeIngustificate();
+        GiocatoreDalLogin.AssenzeIngiustificate();
         SfondoPrincipale.SetActive(true);
 
         // SE SI CLICCA CAMBIO

@@ -190,7 +190,7 @@ public static class GiocatoreDalLogin {
         return null;
     }
 
-    public static int AssenzeIngustificate() {
+    public static int AssenzeIngiustificate() {
         if (tipoRegistro == ARGO) {
             return utenteArgo.AssenzeIngiustificate();
         }

@@ -143,7 +143,7 @@ public class InfoProtagonista : MonoBehaviour
        MediaGeneraleVoti = System.Math.Round(GiocatoreDalLogin.MediaVotiGenerale(),2);
        ListaMaterieVoti = GiocatoreDalLogin.ListaMaterieVoti();
        ListaMedie = CreaMedie();
-       AssenzeIngiustificate = GiocatoreDalLogin.AssenzeIngustificate();
+       AssenzeIngiustificate = GiocatoreDalLogin.AssenzeIngiustificate();
         //applicazione aumento di livello consistant
         puntiEsperienza = (long)PlayerPrefs.GetFloat("PuntiEsperienza", 0);
         livelloMaggiore = PlayerPrefs.GetInt("LivelloMaggiore", 0);

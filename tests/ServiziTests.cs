@@ -22,7 +22,7 @@ public class ServiziTests
         Assert.Equal(8.5, GiocatoreDalLogin.MediaVotiGenerale(), 6);
         Assert.Equal(new[] { "Informatica", "Inglese", "Italiano", "Matematica" }, GiocatoreDalLogin.ListaMaterieVoti());
         Assert.Equal(new[] { 9, 8.5 }, GiocatoreDalLogin.ListaVotiMateria("Matematica"));
-        Assert.Equal(2, GiocatoreDalLogin.AssenzeIngustificate());
+        Assert.Equal(2, GiocatoreDalLogin.AssenzeIngiustificate());
     }
 
     [Fact]
@@ -63,7 +63,7 @@ public class ServiziTests
         Assert.Equal(7.25, GiocatoreDalLogin.MediaVotiGenerale(), 6);
         Assert.Equal(new[] { "FISICA", "LATINO", "STORIA" }, GiocatoreDalLogin.ListaMaterieVoti());
         Assert.Equal(new[] { 6.5, 7.5 }, GiocatoreDalLogin.ListaVotiMateria("FISICA"));
-        Assert.Equal(1, GiocatoreDalLogin.AssenzeIngustificate());
+        Assert.Equal(1, GiocatoreDalLogin.AssenzeIngiustificate());
     }
 
     [Fact]
