@@ -45,26 +45,26 @@ public class UtenteSpaggiari
                 JSONObject jsonReturned = new JSONObject(response[0]);
                 
                 // The first field of the reply is read by position.
-                String SomeString = jsonReturned.list[0].str;
+                String codice = jsonReturned.list[0].str;
                 
                 // Keeps only the digits, in order; for example "AB12C3" becomes "123".
                 // codiceUtente starts null, and C# concatenation treats null as empty, so the
                 // first digit begins the string.
-                for(int i = 0; i<SomeString.Length; i++)
+                for(int i = 0; i<codice.Length; i++)
                 {
-                    if(SomeString[i] >= '0' && SomeString[i] <='9')
+                    if(codice[i] >= '0' && codice[i] <='9')
                     {
                         
-                        codiceUtente += SomeString[i].ToString();
+                        codiceUtente += codice[i].ToString();
                         
                     }
                 }
                 nomeUtente = username;
                 // Name, surname and token are the second, third and fourth fields, read by
                 // position.
-                nome = SomeString = jsonReturned.list[1].str;
-                cognome = SomeString = jsonReturned.list[2].str;
-                token = SomeString = jsonReturned.list[3].str;
+                nome = jsonReturned.list[1].str;
+                cognome = jsonReturned.list[2].str;
+                token = jsonReturned.list[3].str;
                
                 password = pswd;
 
