@@ -17,7 +17,7 @@ public class CameraScript : MonoBehaviour
             if (!GameObject.Find(prefabProtagonista.name))
             {
                 Debug.Log("Protagonista non trovato, lo creo");
-                GameObject protagonista = Instantiate(prefabProtagonista) as GameObject;
+                GameObject protagonista = Instantiate(prefabProtagonista);
                 protagonista.name = prefabProtagonista.name;
 
                 tranProtag = protagonista.transform;

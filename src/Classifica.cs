@@ -108,8 +108,8 @@ public static class Classifica
 
                 for (int i = 0; i < obj.list.Count; ++i)
                 {
-                    string key = (string)obj.keys[i];
-                    JSONObject j = (JSONObject)obj.list[i];
+                    string key = obj.keys[i];
+                    JSONObject j = obj.list[i];
                     Debug.Log("KEY: " + key);
 
                     AccessData(j);

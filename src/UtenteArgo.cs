@@ -639,8 +639,8 @@ public class UtenteArgo
                 // keys and list are parallel: keys[i] names the value in list[i].
                 for (int i = 0; i < obj.list.Count; i++)
                 {
-                    string k = (string)obj.keys[i];
-                    JSONObject v = (JSONObject)obj.list[i];
+                    string k = obj.keys[i];
+                    JSONObject v = obj.list[i];
 
                     Debug.Log("KEY: " + k);
                     AccessData(v);

@@ -348,8 +348,8 @@ public class UtenteSpaggiari
             case JSONObject.Type.OBJECT:
                 for (int i = 0; i < obj.list.Count; i++)
                 {
-                    string k = (string)obj.keys[i];
-                    JSONObject v = (JSONObject)obj.list[i];
+                    string k = obj.keys[i];
+                    JSONObject v = obj.list[i];
 
                     Debug.Log("KEY: " + k);
                     AccessData(v);
