@@ -504,7 +504,6 @@ public class UtenteArgo
         // order.
         listaLezioni.Sort();
         // Riempo l'array
-        arrayLezioni = new string[listaLezioni.Capacity];
         arrayLezioni = listaLezioni.ToArray();
 
         // Restituisco l'array
@@ -534,7 +533,6 @@ public class UtenteArgo
 
         listaMatery.Sort();
         //riempo l'array
-        arrayMaterie = new string[listaMatery.Capacity];
         arrayMaterie = listaMatery.ToArray();
 
         // restituisco l'array
@@ -563,7 +561,6 @@ public class UtenteArgo
         }
 
         //riempo l'array
-        arrayVoti = new double[listaVotiForMaterie.Capacity];
         arrayVoti = listaVotiForMaterie.ToArray();
 
         // restituisco l'array

@@ -235,7 +235,6 @@ public class UtenteSpaggiari
         // Default culture-aware sort, so the subjects come back in alphabetical order.
         listaMaterie.Sort();
         //riempo l'array
-        arrayMaterie = new string[listaMaterie.Capacity];
         arrayMaterie = listaMaterie.ToArray();
 
         return arrayMaterie;
@@ -274,7 +273,6 @@ public class UtenteSpaggiari
             }
         }
         //raimpo l'array
-        arrayVoti = new double[listaVotiForMaterie.Capacity];
         arrayVoti = listaVotiForMaterie.ToArray();
 
         return arrayVoti;
