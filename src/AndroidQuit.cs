@@ -16,16 +16,16 @@ public class AndroidQuit : MonoBehaviour
     void Update()
     {
         if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))  { 
-            GameObject vogliUscire;
+            GameObject vuoiUscire;
             GameObject joystickToHide;
             
-            vogliUscire = GameObject.Find(prefabVuoiUscire.name);
+            vuoiUscire = GameObject.Find(prefabVuoiUscire.name);
             joystickToHide = GameObject.Find(prefabJoystick.name);
 
             // rende inattivo il joystick, se la domanda non è già aperta
             if (joystickToHide != null) {
                 joystickToHide.SetActive(false);
-                vogliUscire = Instantiate(prefabVuoiUscire);
+                vuoiUscire = Instantiate(prefabVuoiUscire);
             }
 
         }

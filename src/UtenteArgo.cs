@@ -70,14 +70,14 @@ public class UtenteArgo
             
             // Credentials for the login call. The same collection is reused for "schede" once the
             // token has been added to it.
-            WebHeaderCollection authorizationHeder = new WebHeaderCollection
+            WebHeaderCollection authorizationHeader = new WebHeaderCollection
             {
                 { "x-cod-min", codMin },
                 { "x-user-id", username },
                 { "x-pwd", pswd }
             };
 
-            string[] response = WebRequestArgo("login", authorizationHeder);
+            string[] response = WebRequestArgo("login", authorizationHeader);
 
             // StatusCode.ToString() yields the enum name, so a 200 reply compares equal to "OK".
             // On any other result the prg fields and the token stay null.
@@ -97,11 +97,11 @@ public class UtenteArgo
                 }
 
                
-                authorizationHeder.Add("x-auth-token", authToken);
+                authorizationHeader.Add("x-auth-token", authToken);
                 
                 // Runs only after a successful login. It supplies the prg identifiers that every
                 // reader sends.
-                string[] response2 = WebRequestArgo("schede", authorizationHeder);
+                string[] response2 = WebRequestArgo("schede", authorizationHeader);
 
                 if (response2[1] == "OK")
                 {
@@ -140,14 +140,14 @@ public class UtenteArgo
         {
             
             // In token mode only the school code and the token are sent.
-            WebHeaderCollection authorizationHeder = new WebHeaderCollection
+            WebHeaderCollection authorizationHeader = new WebHeaderCollection
             {
                 { "x-cod-min", codMin },
                 { "x-auth-token", pswd }
             };
 
             //Get request
-            string[] response2 = WebRequestArgo("schede", authorizationHeder);
+            string[] response2 = WebRequestArgo("schede", authorizationHeader);
 
             if (response2[1] == "OK")
             {
@@ -273,7 +273,7 @@ public class UtenteArgo
     {
         // All reader methods send this same five-header set; the prg values and the token come
         // from the constructor.
-        WebHeaderCollection authorizationHeder = new WebHeaderCollection
+        WebHeaderCollection authorizationHeader = new WebHeaderCollection
         {
             { "x-auth-token", authToken },
             { "x-cod-min", codiceScuola },
@@ -283,7 +283,7 @@ public class UtenteArgo
         };
 
         // Informazioni reuses the "schede" endpoint, this time with the full header set.
-        string[] response = WebRequestArgo("schede", authorizationHeder);
+        string[] response = WebRequestArgo("schede", authorizationHeader);
 
         if (response[1] == "OK")
         {
@@ -303,7 +303,7 @@ public class UtenteArgo
 
     public JSONObject VotiGiornalieri()
     {
-        WebHeaderCollection authorizationHeder = new WebHeaderCollection
+        WebHeaderCollection authorizationHeader = new WebHeaderCollection
         {
             { "x-auth-token", authToken },
             { "x-cod-min", codiceScuola },
@@ -313,7 +313,7 @@ public class UtenteArgo
         };
 
         // Same request shape as Informazioni; only the endpoint name differs.
-        string[] response = WebRequestArgo("votigiornalieri", authorizationHeder);
+        string[] response = WebRequestArgo("votigiornalieri", authorizationHeader);
 
         if (response[1] == "OK")
         {
@@ -355,7 +355,7 @@ public class UtenteArgo
      */
     public JSONObject Orario()
     {
-        WebHeaderCollection authorizationHeder = new WebHeaderCollection
+        WebHeaderCollection authorizationHeader = new WebHeaderCollection
         {
             { "x-auth-token", authToken },
             { "x-cod-min", codiceScuola },
@@ -363,7 +363,7 @@ public class UtenteArgo
             {"x-prg-scheda", prgScheda }, //campo prgScheda
             { "x-prg-scuola", prgScuola }, // Campo prgScuola
         };
-        string[] response = WebRequestArgo("orario", authorizationHeder);
+        string[] response = WebRequestArgo("orario", authorizationHeader);
 
         if (response[1] == "OK")
         {
@@ -381,7 +381,7 @@ public class UtenteArgo
      */
     private JSONObject Assenze()
     {
-        WebHeaderCollection authorizationHeder = new WebHeaderCollection
+        WebHeaderCollection authorizationHeader = new WebHeaderCollection
         {
             { "x-auth-token", authToken },
             { "x-cod-min", codiceScuola },
@@ -390,7 +390,7 @@ public class UtenteArgo
             { "x-prg-scuola", prgScuola }, 
         };
 
-        string[] response = WebRequestArgo("assenze", authorizationHeder);
+        string[] response = WebRequestArgo("assenze", authorizationHeader);
 
         if (response[1] == "OK")
         {
@@ -516,7 +516,7 @@ public class UtenteArgo
 
     public string[] ListaMaterieVoti()
     {
-        List<string> listaMatery = new List<string>();
+        List<string> listaMaterie = new List<string>();
         string[] arrayMaterie;
 
         JSONObject json = VotiGiornalieri();
@@ -525,15 +525,15 @@ public class UtenteArgo
         // case-sensitive, so "Italiano" and "italiano" would both be listed.
         for (int j = 0; j < json.list[0].list.Count; j++)
         {
-            if (!listaMatery.Contains(json.list[0].list[j].list[1].str))
+            if (!listaMaterie.Contains(json.list[0].list[j].list[1].str))
             {
-                listaMatery.Add(json.list[0].list[j].list[1].str);
+                listaMaterie.Add(json.list[0].list[j].list[1].str);
             }
         }
 
-        listaMatery.Sort();
+        listaMaterie.Sort();
         //riempo l'array
-        arrayMaterie = listaMatery.ToArray();
+        arrayMaterie = listaMaterie.ToArray();
 
         // restituisco l'array
         return arrayMaterie;
