@@ -46,7 +46,7 @@ public class Arma : MonoBehaviour
     void Update()
     {
 
-        StartCoroutine(Test());
+        StartCoroutine(NascondiArma());
 
     }
 
@@ -111,7 +111,7 @@ public class Arma : MonoBehaviour
         }
     }
 
-    IEnumerator Test()
+    IEnumerator NascondiArma()
     {
         yield return new WaitForEndOfFrame();
         arma.SetActive(false);

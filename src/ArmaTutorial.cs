@@ -46,7 +46,7 @@ public class ArmaTutorial : MonoBehaviour
 
         // A new coroutine starts every frame, so an activated weapon never stays out past the end
         // of the frame.
-        StartCoroutine(Test());
+        StartCoroutine(NascondiArma());
 
     }
 
@@ -87,7 +87,7 @@ public class ArmaTutorial : MonoBehaviour
 
     }
 
-    IEnumerator Test()
+    IEnumerator NascondiArma()
     {
         yield return new WaitForEndOfFrame();
         arma.SetActive(false);
